@@ -440,10 +440,10 @@ namespace Pelrevan.CONEXPSD
                 double dCurrentAperturePosition = 0;
 
                 int queryResult = m_ConexInterface.GP( m_controllerAddress, 
-                                                                                    ref dCurrentPosition, 
-                                                                                    ref dCurrentLaserPower, 
-                                                                                    ref dCurrentAperturePosition,
-                                                                                    ref strErrorString);
+                                                                                    out dCurrentPosition, 
+                                                                                    out dCurrentLaserPower, 
+                                                                                    out dCurrentAperturePosition,
+                                                                                    out strErrorString);
 
                 // A failed query disconnects and logs, but the values are still copied below.
                 if (!IsQuerySuccess(queryResult))
@@ -475,10 +475,10 @@ namespace Pelrevan.CONEXPSD
             double dCurrentAperturePosition = 0;
 
             int queryResult = m_ConexInterface.RA(m_controllerAddress, 
-                                                                                ref dCurrentPosition, 
-                                                                                ref dCurrentLaserPower, 
-                                                                                ref dCurrentAperturePosition,
-                                                                                ref strErrorString);
+                                                                                out dCurrentPosition, 
+                                                                                out dCurrentLaserPower, 
+                                                                                out dCurrentAperturePosition,
+                                                                                out strErrorString);
 
             if (!IsQuerySuccess(queryResult))
             {
@@ -504,7 +504,7 @@ namespace Pelrevan.CONEXPSD
 
                 if (m_ConexInterface != null)
                 {
-                    int queryResult = m_ConexInterface.TE(m_controllerAddress, ref strError, ref strErrorString);
+                    int queryResult = m_ConexInterface.TE(m_controllerAddress, out strError, out strErrorString);
                     if (!IsQuerySuccess(queryResult))
                     {
                         UpdateErrorMessage(System.Reflection.MethodBase.GetCurrentMethod().Name, global::CONEXPSD.StandAlone.Properties.Resources.Error_InCommandExecution, strErrorString);
@@ -546,7 +546,7 @@ namespace Pelrevan.CONEXPSD
                 string strError = String.Empty;
                 string strStatusString = String.Empty;
 
-                int queryResult = m_ConexInterface.TS(m_controllerAddress, ref strError, ref strStatusString, ref strErrorString);
+                int queryResult = m_ConexInterface.TS(m_controllerAddress, out strError, out strStatusString, out strErrorString);
                 // On failure the previous state and error text are kept.
                 if (!IsQuerySuccess(queryResult))
                 {
@@ -582,7 +582,7 @@ namespace Pelrevan.CONEXPSD
             try
             {
                 string strErrorString = String.Empty;
-                int queryResult = m_ConexInterface.VE(m_controllerAddress, ref strVersion, ref strErrorString);
+                int queryResult = m_ConexInterface.VE(m_controllerAddress, out strVersion, out strErrorString);
                 if (!IsQuerySuccess(queryResult))
                 {
                     UpdateErrorMessage(System.Reflection.MethodBase.GetCurrentMethod().Name, global::CONEXPSD.StandAlone.Properties.Resources.Error_InCommandExecution, strErrorString);
@@ -741,7 +741,7 @@ namespace Pelrevan.CONEXPSD
             {
                 string strErrorString = String.Empty;
                 string strVersion = String.Empty;
-                int queryResult = m_ConexInterface.VE(m_controllerAddress, ref strVersion, ref strErrorString);
+                int queryResult = m_ConexInterface.VE(m_controllerAddress, out strVersion, out strErrorString);
                 if (IsQuerySuccess(queryResult))
                 {
                     bInit = true;
