@@ -620,9 +620,9 @@ namespace CommandInterfaceConexPSD
         {
             errstring = string.Empty;
             StringBuilder writeString = new StringBuilder();
-            // The address, the mnemonic and the four offsets are joined with no separator
-            // characters between them.
-            writeString.AppendFormat(CultureInfo.InvariantCulture.NumberFormat, "{0}{1}{2}{3}{4}{5}", controllerAddress.ToString(), CMD_OF, Offset1, Offset2, Offset3, Offset4);
+            // The four offsets follow the mnemonic separated by commas, the form OF_Get reads
+            // back.
+            writeString.AppendFormat(CultureInfo.InvariantCulture.NumberFormat, "{0}{1}{2},{3},{4},{5}", controllerAddress.ToString(), CMD_OF, Offset1, Offset2, Offset3, Offset4);
             string command = writeString.ToString();
             int returnCode = m_COM.Write(command);
             errstring = checkReturnCode(command, returnCode);

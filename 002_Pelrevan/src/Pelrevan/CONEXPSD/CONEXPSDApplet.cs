@@ -557,6 +557,7 @@ namespace Pelrevan.CONEXPSD
                 // The grid writes the file first; the new values are then applied only where they
                 // differ from the current ones.
                 m_xmlGridsetup.BtnSave_Click();
+                m_configManager.loadConfiguration(m_configurationXMLFullPath);
                 labelStatusBar.Text = Properties.Resources.Config_Save;
                 if (ConexLog != null)
                 {
@@ -654,7 +655,7 @@ namespace Pelrevan.CONEXPSD
         {
             if (m_ConexDevice.IsCommunicationStopped)
             {
-                if (m_ConexDevice != null && !m_ConexDevice.IsCommunicationStopped)
+                if (m_ConexDevice != null)
                 {
                     if (m_ConexDevice.Connect())
                     {
@@ -727,13 +728,13 @@ namespace Pelrevan.CONEXPSD
         }
 
 		/// <summary>
-		/// This applet has no particular DLL behind
+		/// Send Command file button clicked, send a command file through the main control's device
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void buttonSendFileCmdsX_Click(object sender, EventArgs e)
 		{
-
+			buttonSendFileCmds(m_Main);
 		}
         /// <summary>
         /// Send the commands of a command file to the device
@@ -866,6 +867,7 @@ namespace Pelrevan.CONEXPSD
 		/// <param name="successResp"></param>
 		private void DisplayResponse(string devShortName, string command, string response, int successResp)
 		{
+			InsertTextInCommandHistoryListBox(command);
 			richTextBoxResponse.SelectionColor = Color.Blue;
 			richTextBoxResponse.AppendText(string.Format("{0}>>{1}\r\n",devShortName, command));
 

@@ -780,8 +780,9 @@ namespace Pelrevan.CONEXPSD
 
             if (m_ConexInterface != null && m_CommunicationIsStopped == false)
             {
-                // The last status and position reads are taken while the link is still open and
-                // the flag still clear.
+                // The last status and position reads are taken while the link is still open; the
+                // flag is set first, so a failed read does not call Disconnect again.
+                m_CommunicationIsStopped = true;
                 UpdateControllerStatus();
                 UpdatePositionsAndLaserPower();
                 m_ConexInterface.CloseInstrument();
