@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using LaunchAppletEXE;
 using Pelrevan.CONEXPSD;
 
 namespace Tests
