@@ -451,7 +451,7 @@ namespace Pelrevan.CONEXPSD
                     UpdateErrorMessage(System.Reflection.MethodBase.GetCurrentMethod().Name, global::CONEXPSD.StandAlone.Properties.Resources.Error_InCommandExecution, strErrorString);
                 }
 
-                // The locals start at 0, so a slot holds 0 unless GP wrote a value into it.
+                // GP writes every slot, double.MinValue for a value it could not read.
                 m_currentValues[0] = dCurrentPosition;
                 m_currentValues[1] = dCurrentLaserPower;
                 m_currentValues[2] = dCurrentAperturePosition;
