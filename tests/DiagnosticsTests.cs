@@ -64,15 +64,18 @@ namespace Tests
             CONEXPSDApplet applet = OpenApplet("PSD01");
             DeviceInterface device = Get<DeviceInterface>(applet, "m_ConexDevice");
             Button connection = Get<Button>(applet, "buttonConnection");
+            MainControl main = Get<MainControl>(applet, "m_Main");
             ShowTab(applet, "tabPageDiagnostics");
             Assert.True(Until(() => !Get<bool>(device, "m_pollingFlag")));
             connection.PerformClick();
             Assert.True(device.IsCommunicationStopped);
             Assert.Equal("Connect", connection.Text);
+            Assert.Equal("Communication is stopped", main.StatusVal);
             Assert.False(Get<Button>(applet, "buttonSendFileCmdsX").Enabled);
             connection.PerformClick();
             Assert.False(device.IsCommunicationStopped);
             Assert.Equal("Disconnect", connection.Text);
+            Assert.Equal("Communicating", main.StatusVal);
             Type(applet, "1TS");
             Assert.True(Get<Button>(applet, "buttonSend").Enabled);
             ShowTab(applet, "tabPageMain");

@@ -82,6 +82,7 @@ namespace Pelrevan.CONEXPSD
             {
                 device.PositionsAndLaserPowerChanged += Device_PositionsAndLaserPowerChanged;
                 device.ControllerStateChanged += Device_ControllerStateChanged;
+                device.ConnectionChanged += Device_ConnectionChanged;
             }
             buttonReset.Enabled = enabled && device != null;
             buttonSave.Enabled = enabled && device != null;
@@ -110,6 +111,20 @@ namespace Pelrevan.CONEXPSD
         private void Device_ControllerStateChanged(string newError, int newState)
         {
             m_controllerError = newError;
+        }
+
+        /// <summary>
+        /// May be raised on the polling thread, so the status text is written on the UI thread.
+        /// </summary>
+        private void Device_ConnectionChanged(bool isStopped)
+        {
+            string status = isStopped ? global::CONEXPSD.StandAlone.Properties.Resources.CommunicationIsStopped : global::CONEXPSD.StandAlone.Properties.Resources.Communicating;
+            if (labelStatus.InvokeRequired)
+            {
+                labelStatus.BeginInvoke((MethodInvoker)(() => StatusVal = status));
+                return;
+            }
+            StatusVal = status;
         }
 
         private void TrimReadings()
