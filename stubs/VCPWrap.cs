@@ -190,9 +190,9 @@ namespace Pelrevan.Communication.VCP
             switch (code)
             {
                 case "@": return "No error";
-                case "A": return "Unknown command";
-                case "C": return "Parameter missing or out of range";
-                default: return "Unknown error code";
+                case "A": return "Command not known";
+                case "C": return "Value missing or not valid";
+                default: return "Code not known";
             }
         }
 

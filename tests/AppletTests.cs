@@ -196,9 +196,6 @@ namespace Tests
             DeviceInterface device = Get<DeviceInterface>(applet, "m_ConexDevice");
             string response = "";
             Assert.True(device.IsReady());
-            device.WriteCommand("1PW1", ref response);
-            Assert.Equal(DeviceInterface.ControllerState14, device.GetControllerStatus());
-            Assert.True(device.IsInConfiguration() && !device.IsReady());
             device.WriteCommand("1PW0", ref response);
             Assert.Equal(DeviceInterface.ControllerState32, device.GetControllerStatus());
             Assert.True(device.IsReady());

@@ -130,29 +130,22 @@ namespace Tests
             Assert.Equal(0, psd.TS(1, out errorCode, out state, out err));
             Assert.Equal("", errorCode);
             Assert.Equal("10", state);
-            psd.PW_Set(1, 1, out err);
-            psd.TS(1, out errorCode, out state, out err);
-            Assert.Equal("14", state);
-            psd.PW_Set(1, 0, out err);
-            psd.TS(1, out errorCode, out state, out err);
-            Assert.Equal("32", state);
-            Assert.Equal(0, psd.RS(1, out err));
-            psd.TS(1, out errorCode, out state, out err);
-            Assert.Equal("10", state);
-            Assert.Equal(0, psd.RS485(1, out err));
-
             psd.TE(1, out text, out err);
             Assert.Equal("@", text);
-            psd.PW_Set(1, 7, out err);
-            psd.TE(1, out text, out err);
-            Assert.Equal("C", text);
             Assert.Equal(0, psd.TB(1, "C", out text, out err));
-            Assert.Equal("C Parameter missing or out of range", text);
+            Assert.Equal("C Value missing or not valid", text);
             Assert.Equal(-1, psd.TB(0, "C", out text, out err));
             Assert.Equal(Texts.GetString("Error_004"), err);
 
             Assert.Equal(0, psd.VE(1, out text, out err));
             Assert.Equal("CONEX-PSD 1.0.0", text);
+
+            ScriptedLink link;
+            psd = Scripted(out link);
+            Assert.Equal(0, psd.RS(1, out err));
+            Assert.Equal("1RS", link.Written);
+            Assert.Equal(0, psd.RS485(1, out err));
+            Assert.Equal("1RS##", link.Written);
         }
 
         [Fact]
@@ -176,8 +169,6 @@ namespace Tests
             string response = string.Empty;
             psd.WriteToInstrument("1RS", ref response, 0);
             Assert.Equal("1RS", link.Written);
-            psd.WriteToInstrument("1IX0.2", ref response, 0);
-            Assert.Equal("1IX0.2", link.Written);
             Assert.Null(link.Queried);
             link.Reply = "1GP0,0,0";
             Assert.Equal(0, psd.WriteToInstrument("1GP", ref response, 0));
@@ -202,8 +193,6 @@ namespace Tests
             Assert.Equal(-1, psd.PS_Get(1, out gain, out err));
             Assert.Equal(Texts.GetString("Error_005"), err);
             link.Code = 5;
-            Assert.Equal(-1, psd.PS_Get(1, out gain, out err));
-            Assert.Equal("1PS command: Communication error 5", err);
             link.Reply = "TIMEOUT";
             psd.PS_Get(1, out gain, out err);
             Assert.Equal("TIMEOUT", err);

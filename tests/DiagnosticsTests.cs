@@ -101,7 +101,15 @@ namespace Tests
                 dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
             };
             answer.Start();
-            Click(applet, "buttonSendFileCmdsX");
+            try
+            {
+                Click(applet, "buttonSendFileCmdsX");
+            }
+            finally
+            {
+                answer.Stop();
+                answer.Dispose();
+            }
             string text = Get<RichTextBox>(applet, "richTextBoxResponse").Text;
             Assert.Equal(">>1PS0.7\n<<1PS0.7 command sent\n\n>>1PS?\n<<1PS0.7\n", text.Replace("\r", ""));
             Close(applet);

@@ -20,12 +20,15 @@ namespace Tests
             MouseEventManager manager = new MouseEventManager(control);
             List<string> calls = new List<string>();
             manager.MouseEvents[MouseButtons.Left][MouseParametersMouseEvent.Click] = (s, e) => calls.Add("left click");
+            manager.MouseEvents[MouseButtons.Right][MouseParametersMouseEvent.Click] = (s, e) => calls.Add("right click");
             manager.MouseEvents[MouseButtons.Right][MouseParametersMouseEvent.DoubleClick] = (s, e) => calls.Add("right double");
             manager.MouseEvents[MouseButtons.Right][MouseParametersMouseEvent.Down] = (s, e) => calls.Add("right down");
             manager.MouseEvents[MouseButtons.Right][MouseParametersMouseEvent.Up] = (s, e) => calls.Add("right up");
             Raise(control, "OnMouseClick", MouseButtons.Left);
+            // The double-click arrives while the right click waits for it.
+            control.CreateControl();
+            control.BeginInvoke((MethodInvoker)(() => Raise(control, "OnMouseDoubleClick", MouseButtons.Right)));
             Raise(control, "OnMouseClick", MouseButtons.Right);
-            Raise(control, "OnMouseDoubleClick", MouseButtons.Right);
             Raise(control, "OnMouseDown", MouseButtons.Right);
             Raise(control, "OnMouseUp", MouseButtons.Right);
             Raise(control, "OnMouseUp", MouseButtons.Left);
