@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CommandInterfaceConexPSD;
 using Pelrevan.CONEXPSD;
@@ -203,7 +204,36 @@ namespace Tests
             device.GetControllerStatus();
             Assert.True(device.IsCommunicationStopped);
             Assert.Equal("Connect", Get<Button>(applet, "buttonConnection").Text);
+            // A link that opens but fails the version query is closed again.
+            CommandLibraryTests.ScriptedLink link;
+            typeof(DeviceInterface).GetField("m_ConexInterface", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(device, CommandLibraryTests.Scripted(out link));
+            link.Code = -1;
+            Click(applet, "buttonConnection");
+            Assert.Equal("Connect", Get<Button>(applet, "buttonConnection").Text);
+            Assert.Null(Get<string>(link, "m_model"));
             Close(applet);
+        }
+
+        [Fact]
+        public void A5_AConfigurationThatDoesNotLoadLeavesTheAppletUsable()
+        {
+            // A new process starts with no configuration loaded.
+            typeof(ConfigurationManager).GetField("m_configurationManager", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            string xml = File.ReadAllText(Path.Combine(X, "Config", "Pelrevan.CONEXPSD.Configuration.xml"));
+            File.WriteAllText(InstrumentXml("PSD01"), xml.Replace("<PollingInterval>100<", "<PollingInterval>abc<"));
+            CONEXPSDApplet applet = OpenApplet("PSD01", false, true);
+            Assert.StartsWith("CONEXPSD Applet:", Get<TextBox>(applet, "textBoxAboutHeader").Text);
+            Assert.Contains(Get<ListView>(applet, "listViewAbout").Items.Cast<ListViewItem>(), i => i.Text == "Instrument key");
+            ShowTab(applet, "tabPageDiagnostics");
+            string script = Path.Combine(X, "Config", "two.txt");
+            File.WriteAllText(script, "1TE\n1TE\n");
+            Call(applet, "ReadCommandFile", script, Get<DeviceInterface>(applet, "m_ConexDevice"));
+            Assert.Equal(2, Get<ListBox>(applet, "listBoxCommandHistory").Items.Count);
+            ShowTab(applet, "tabPageSetUp");
+            Click(applet, "buttonSetupSave");
+            Assert.StartsWith("There is an error in XML document", Get<Label>(applet, "labelStatusBar").Text);
+            Close(applet);
+            File.Delete(InstrumentXml("PSD01"));
         }
     }
 }

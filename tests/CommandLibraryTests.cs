@@ -13,7 +13,7 @@ namespace Tests
         /// <summary>
         /// A link whose controller gives the reply a test sets, to reach the decoding rules.
         /// </summary>
-        private class ScriptedLink : VCPWrap
+        internal class ScriptedLink : VCPWrap
         {
             public string Reply = string.Empty;
             public int Code;
@@ -41,7 +41,7 @@ namespace Tests
             return psd;
         }
 
-        private static ConexPSD Scripted(out ScriptedLink link)
+        internal static ConexPSD Scripted(out ScriptedLink link)
         {
             ConexPSD psd = new ConexPSD(null);
             link = new ScriptedLink();

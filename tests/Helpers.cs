@@ -33,11 +33,13 @@ namespace Tests
         }
 
         /// <summary>
-        /// Starts the applet the way the launcher does, on a fresh copy of the default configuration.
+        /// Starts the applet the way the launcher does, on a fresh copy of the default configuration
+        /// unless the instrument's own is kept.
         /// </summary>
-        public static CONEXPSDApplet OpenApplet(string key, bool log = false)
+        public static CONEXPSDApplet OpenApplet(string key, bool log = false, bool keepXml = false)
         {
-            File.Delete(InstrumentXml(key));
+            if (!keepXml)
+                File.Delete(InstrumentXml(key));
             CONEXPSDApplet applet = new CONEXPSDApplet();
             applet.StartApplet(new[] { "InstrumentKey", "Caption" }, new[] { key, key });
             applet.EnableLog(log);

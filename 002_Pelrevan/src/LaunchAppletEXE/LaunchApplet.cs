@@ -86,7 +86,7 @@ namespace LaunchAppletEXE
                 ReadInitializationFile();
 
                 // If anything above throws, this array stays null. The lookup in
-                // buttonDiscover_Click then throws, that catch swallows it, and no item is
+                // buttonDiscover_Click then throws, that catch shows it, and no item is
                 // pre-checked.
                 m_selectedDevices = new string[NB_DEVICES];
 
@@ -262,9 +262,9 @@ namespace LaunchAppletEXE
                     this.DiscoveredInstrumentList.SetItemChecked(index, true);
                 }
             }
-            catch (Exception)
+            catch (Exception err)
             {
-
+                MessageBox.Show("LaunchApplet::buttonDiscover_Click(): " + err.Message, "Exception");
             }
         }
 

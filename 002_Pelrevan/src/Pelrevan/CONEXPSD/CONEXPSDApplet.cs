@@ -496,7 +496,15 @@ namespace Pelrevan.CONEXPSD
         /// <param name="e"></param>
         private void buttonSetupSave_Click(object sender, EventArgs e)
         {
-            SaveXMLConfiguration();
+            try
+            {
+                SaveXMLConfiguration();
+            }
+            catch (InvalidOperationException excpt)
+            {
+                // The grid has written a value that the configuration cannot read back.
+                labelStatusBar.Text = excpt.Message;
+            }
         }
 
         /// <summary>
@@ -789,7 +797,9 @@ namespace Pelrevan.CONEXPSD
                     if (!srReader.EndOfStream)
                     {
                         Application.DoEvents();
-                        Thread.Sleep(m_configManager.Config.Diagnostics.Delay);
+                        // Without a loaded configuration there is no delay to wait.
+                        if (m_configManager != null && m_configManager.Config != null)
+                            Thread.Sleep(m_configManager.Config.Diagnostics.Delay);
                     }
                 }
 
@@ -982,8 +992,10 @@ namespace Pelrevan.CONEXPSD
                 table.Rows.Add(Properties.Resources.AssemblyVersion, assemblyVersion);
                 table.Rows.Add(Properties.Resources.FileVersion, fileVersion);
                 table.Rows.Add(Properties.Resources.Copyright, assemblyDescription);
-                // This uses the configuration loaded in StartApplet.
-                table.Rows.Add(Properties.Resources.Supported_Models, m_configManager.Config.Models.InstrumentInfo.InstrumentType);
+                // This uses the configuration loaded in StartApplet; the row is left out when it
+                // did not load.
+                if (m_configManager != null && m_configManager.Config != null)
+                    table.Rows.Add(Properties.Resources.Supported_Models, m_configManager.Config.Models.InstrumentInfo.InstrumentType);
 
                 if (m_ConexDevice != null && m_ConexDevice.IsOpened)
                 {

@@ -36,11 +36,12 @@ namespace Pelrevan.CONEXPSD
         {
             m_configSerializer = new XmlSerializer(typeof(PelrevanCONEXPSDConfiguration));
 
-            TextReader reader = new StreamReader(fileName);
-            // Config is replaced only after Deserialize succeeds. A file that does not match the
-            // schema class throws and keeps the previous value.
-            m_config = (PelrevanCONEXPSDConfiguration)m_configSerializer.Deserialize(reader);
-            reader.Close();
+            using (TextReader reader = new StreamReader(fileName))
+            {
+                // Config is replaced only after Deserialize succeeds. A file that does not match
+                // the schema class throws, keeps the previous value and still closes the file.
+                m_config = (PelrevanCONEXPSDConfiguration)m_configSerializer.Deserialize(reader);
+            }
         }
     }
 }

@@ -391,7 +391,10 @@ namespace Pelrevan.CONEXPSD
             }
             catch (Exception ex)
             {
-                string.Format("{0} exception: {1}", System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message);
+                if (m_formInterface.ConexLog != null)
+                {
+                    m_formInterface.ConexLog.Error(m_formInterface.LogSource, string.Format("{0} exception: {1}", System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message));
+                }
             }
         }
 
@@ -762,6 +765,9 @@ namespace Pelrevan.CONEXPSD
                 else
                 {
                     m_formInterface.InsertTextInStatusListBox(String.Format("({0}: {1}) {2}", ShortName, InstrumentKey, global::CONEXPSD.StandAlone.Properties.Resources.Communication_Initialization_Fail));
+                    // Disconnect closes only a link that is not stopped, so the one opened above
+                    // is closed here.
+                    m_ConexInterface.CloseInstrument();
                     Disconnect();
                 }
             }
