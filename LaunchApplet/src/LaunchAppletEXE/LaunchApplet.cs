@@ -46,7 +46,7 @@ namespace LaunchAppletEXE
         // Possible section parameter     
         // This key name is used for storing of the configuration in the INI file.  
         // This refers to the Instrument Model Key (should only connect to a single instrument selected in the list of the Discover button list) 
-        private const string KEY1 = "InstrumentKey";
+        private const string KEY_INSTRUMENT = "InstrumentKey";
 
         // LOG
         // This key name is used for storing of the configuration in the INI file. 
@@ -90,7 +90,7 @@ namespace LaunchAppletEXE
                 // pre-checked.
                 m_selectedDevices = new string[NB_DEVICES];
 
-                m_selectedDevices[0] = m_iniConfigFile.GetKeyValue(SECTION_NAME, KEY1);
+                m_selectedDevices[0] = m_iniConfigFile.GetKeyValue(SECTION_NAME, KEY_INSTRUMENT);
                 m_IniLine = m_iniConfigFile.GetKeyValue(SECTION_NAME, KEY_LOG);
                 m_logEnabled = decode_Log_Key(m_IniLine);
                 
@@ -187,26 +187,26 @@ namespace LaunchAppletEXE
                     }
                     else if (nbInstrumentChecked == NB_DEVICES)
                     {
-                        Pelrevan.CONEXPSD.CONEXPSDApplet cs = new Pelrevan.CONEXPSD.CONEXPSDApplet();
+                        Pelrevan.CONEXPSD.CONEXPSDApplet applet = new Pelrevan.CONEXPSD.CONEXPSDApplet();
 
-                        cs.FormClosing += new FormClosingEventHandler(cs_FormClosing);
+                        applet.FormClosing += new FormClosingEventHandler(applet_FormClosing);
 
-                        m_paramName[0] = KEY1;
+                        m_paramName[0] = KEY_INSTRUMENT;
                         m_paramValue[0] = instrumentChecked[0];
 
                         // Save in the INI file
-                        m_iniConfigFile.AddSection(SECTION_NAME).AddKey(KEY1).Value = m_paramValue[0];
+                        m_iniConfigFile.AddSection(SECTION_NAME).AddKey(KEY_INSTRUMENT).Value = m_paramValue[0];
 
                         // The applet caption is the same string as the instrument key.
                         this.m_paramName[1] = "Caption";
                         this.m_paramValue[1] = this.m_paramValue[0];
                         // This writes the file to disk before the applet starts, so the choice is
                         // kept even if StartApplet throws.
-                        SaveNewConfiguration(SECTION_NAME, KEY1, m_paramValue[0]);
+                        SaveNewConfiguration(SECTION_NAME, KEY_INSTRUMENT, m_paramValue[0]);
                         
-                        cs.StartApplet(m_paramName, m_paramValue);
-                        cs.EnableLog(m_logEnabled);
-                        cs.Show();
+                        applet.StartApplet(m_paramName, m_paramValue);
+                        applet.EnableLog(m_logEnabled);
+                        applet.Show();
                         // Hide rather than Close, because closing this form runs
                         // LaunchApplet_FormClosing and ends the process while the applet is open.
                         this.Hide();
@@ -231,7 +231,7 @@ namespace LaunchAppletEXE
             }
         }
 
-        private void cs_FormClosing(object sender, FormClosingEventArgs e)
+        private void applet_FormClosing(object sender, FormClosingEventArgs e)
         {
             Close();
             // Closing the applet ends the whole program with exit code 0.
@@ -253,10 +253,9 @@ namespace LaunchAppletEXE
                 // Sorting reorders the items already added, so the index lookup below has to come
                 // after this line.
                 DiscoveredInstrumentList.Sorted = true;
-                int index = -1;
                 // Restores the last launched instrument only on an exact string match; IndexOf
                 // gives -1 when it is absent.
-                index = this.DiscoveredInstrumentList.Items.IndexOf(m_selectedDevices[0]);
+                int index = this.DiscoveredInstrumentList.Items.IndexOf(m_selectedDevices[0]);
                 if (index != -1)
                 {
                     this.DiscoveredInstrumentList.SetItemChecked(index, true);
