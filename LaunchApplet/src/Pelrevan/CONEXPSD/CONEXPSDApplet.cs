@@ -46,7 +46,7 @@ namespace Pelrevan.CONEXPSD
         private System.Windows.Forms.ListBox listBoxCommandHistory;
         private System.Windows.Forms.RichTextBox richTextBoxResponse;
         private System.Windows.Forms.TextBox textBoxCommand;
-        private System.Windows.Forms.Label labelCmdhistotry;
+        private System.Windows.Forms.Label labelCmdHistory;
         private System.Windows.Forms.Button buttonSendFileCmdsX;
         private System.Windows.Forms.Button buttonClear;
         private System.Windows.Forms.Button buttonSend;
@@ -278,14 +278,14 @@ namespace Pelrevan.CONEXPSD
         /// <summary>
         /// Update the various tab pages
         /// </summary>
-        /// <param name="isX"></param>
-        public void UpdateTabVisible(bool isX)
+        /// <param name="isVisible"></param>
+        public void UpdateTabVisible(bool isVisible)
         {
 			// Main is inserted at index 1 and Diagnostics right after it, so the page at index 0
 			// stays first.
 			int idx = 1;
 
-            if (!isX)
+            if (!isVisible)
             {
                 if (tabControl.TabPages.Contains(tabPageMain))
                 {
@@ -301,7 +301,7 @@ namespace Pelrevan.CONEXPSD
 				idx++;
             }
 
-            if (!isX)
+            if (!isVisible)
             {
                 if (tabControl.TabPages.Contains(tabPageDiagnostics))
                 {
@@ -419,7 +419,7 @@ namespace Pelrevan.CONEXPSD
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ConexCONEXPSDApplet_Load(object sender, EventArgs e)
+        private void CONEXPSDApplet_Load(object sender, EventArgs e)
         {
 			// The setup grid is created in ConfigureApplet, so StartApplet must run before Load
 			// for it to appear.
@@ -438,7 +438,7 @@ namespace Pelrevan.CONEXPSD
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ConexCONEXPSDApplet_FormClosing(object sender, FormClosingEventArgs e)
+        private void CONEXPSDApplet_FormClosing(object sender, FormClosingEventArgs e)
         {
 			try
 			{
@@ -461,7 +461,7 @@ namespace Pelrevan.CONEXPSD
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ConexCONEXPSDApplet_FormClosed(object sender, FormClosedEventArgs e)
+        private void CONEXPSDApplet_FormClosed(object sender, FormClosedEventArgs e)
         {
             // The applet is stopped only after FormClosing has stopped polling.
             m_ConexDevice.StopApplet();
@@ -616,7 +616,7 @@ namespace Pelrevan.CONEXPSD
 					m_Main.StartTimers();
 					m_ConexDevice.StartPolling();
 
-					// Restart positions and laser power only when gubbins after communication loss cleaning
+					// Restart positions and laser power only when communication is not stopped
 					if (e.TabPage == tabPageMain && !m_ConexDevice.IsCommunicationStopped)
 					{
 						// Positions are refreshed immediately only on the main tab and only while
@@ -973,7 +973,7 @@ namespace Pelrevan.CONEXPSD
                 // Get values in assembly info
                 Assembly assembly = this.GetType().Assembly;
                 string assemblyVersion = assembly.GetName().Version.ToString();
-                string assemblyDescription = ((AssemblyCopyrightAttribute)(assembly.GetCustomAttributes(typeof(AssemblyCopyrightAttribute), false)[0])).Copyright;
+                string assemblyCopyright = ((AssemblyCopyrightAttribute)(assembly.GetCustomAttributes(typeof(AssemblyCopyrightAttribute), false)[0])).Copyright;
                 string assemblyTitle = ((AssemblyTitleAttribute)(assembly.GetCustomAttributes(typeof(AssemblyTitleAttribute), false)[0])).Title;
                 string fileVersion = ((AssemblyFileVersionAttribute)(assembly.GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false)[0])).Version;
 
@@ -991,7 +991,7 @@ namespace Pelrevan.CONEXPSD
                 table.Rows.Add(Properties.Resources.Assembly, assemblyTitle);
                 table.Rows.Add(Properties.Resources.AssemblyVersion, assemblyVersion);
                 table.Rows.Add(Properties.Resources.FileVersion, fileVersion);
-                table.Rows.Add(Properties.Resources.Copyright, assemblyDescription);
+                table.Rows.Add(Properties.Resources.Copyright, assemblyCopyright);
                 // This uses the configuration loaded in StartApplet; the row is left out when it
                 // did not load.
                 if (m_configManager != null && m_configManager.Config != null)
@@ -1052,8 +1052,8 @@ namespace Pelrevan.CONEXPSD
                 DirectoryInfo folderInfo = new DirectoryInfo(strFileName);
                 if (folderInfo.Exists)
                 {
-                    FileSystemInfo[] assaemblies = folderInfo.GetFiles("*.dll", SearchOption.TopDirectoryOnly);
-                    m_nbAssemblies = assaemblies.Length;
+                    FileSystemInfo[] assemblies = folderInfo.GetFiles("*.dll", SearchOption.TopDirectoryOnly);
+                    m_nbAssemblies = assemblies.Length;
                     if (m_nbAssemblies > 0)
                     {
                         for (int i = 0; i < m_nbAssemblies && i < MAX_NB_ASSEMBLIES; i++)
@@ -1061,10 +1061,9 @@ namespace Pelrevan.CONEXPSD
                             // ReflectionOnlyLoadFrom reads metadata without running code; a
                             // non-.NET DLL throws, which stops the loop and shows a message,
                             // keeping the names read so far.
-                            AssemblyName assemblyName = Assembly.ReflectionOnlyLoadFrom(strFileName + "\\" + assaemblies[i].Name).GetName();
-                            Version ver = assemblyName.Version;
+                            AssemblyName assemblyName = Assembly.ReflectionOnlyLoadFrom(strFileName + "\\" + assemblies[i].Name).GetName();
                             m_strAssName[i] = assemblyName.Name;
-                            m_strAssVers[i] = ver.ToString();
+                            m_strAssVers[i] = assemblyName.Version.ToString();
                         }
                     }
                 }
@@ -1145,7 +1144,7 @@ namespace Pelrevan.CONEXPSD
 			this.listBoxCommandHistory = new System.Windows.Forms.ListBox();
 			this.richTextBoxResponse = new System.Windows.Forms.RichTextBox();
 			this.textBoxCommand = new System.Windows.Forms.TextBox();
-			this.labelCmdhistotry = new System.Windows.Forms.Label();
+			this.labelCmdHistory = new System.Windows.Forms.Label();
 			this.buttonSendFileCmdsX = new System.Windows.Forms.Button();
 			this.buttonClear = new System.Windows.Forms.Button();
 			this.buttonSend = new System.Windows.Forms.Button();
@@ -1229,7 +1228,7 @@ namespace Pelrevan.CONEXPSD
 			this.tabPageDiagnostics.Controls.Add(this.listBoxCommandHistory);
 			this.tabPageDiagnostics.Controls.Add(this.richTextBoxResponse);
 			this.tabPageDiagnostics.Controls.Add(this.textBoxCommand);
-			this.tabPageDiagnostics.Controls.Add(this.labelCmdhistotry);
+			this.tabPageDiagnostics.Controls.Add(this.labelCmdHistory);
 			this.tabPageDiagnostics.Controls.Add(this.buttonSendFileCmdsX);
 			this.tabPageDiagnostics.Controls.Add(this.buttonClear);
 			this.tabPageDiagnostics.Controls.Add(this.buttonSend);
@@ -1289,13 +1288,13 @@ namespace Pelrevan.CONEXPSD
 			this.textBoxCommand.TabIndex = 1;
 			this.textBoxCommand.TextChanged += new System.EventHandler(this.textBoxCommand_TextChanged);
 			// 
-			// labelCmdhistotry
+			// labelCmdHistory
 			// 
-			this.labelCmdhistotry.Location = new System.Drawing.Point(9, 62);
-			this.labelCmdhistotry.Name = "labelCmdhistotry";
-			this.labelCmdhistotry.Size = new System.Drawing.Size(148, 17);
-			this.labelCmdhistotry.TabIndex = 14;
-			this.labelCmdhistotry.Text = "Command History :";
+			this.labelCmdHistory.Location = new System.Drawing.Point(9, 62);
+			this.labelCmdHistory.Name = "labelCmdHistory";
+			this.labelCmdHistory.Size = new System.Drawing.Size(148, 17);
+			this.labelCmdHistory.TabIndex = 14;
+			this.labelCmdHistory.Text = "Command History :";
 			// 
 			// buttonSendFileCmdsX
 			// 
@@ -1378,9 +1377,9 @@ namespace Pelrevan.CONEXPSD
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.MaximizeBox = true;
 			this.Name = "CONEXPSDApplet";
-			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ConexCONEXPSDApplet_FormClosing);
-			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ConexCONEXPSDApplet_FormClosed);
-			this.Load += new System.EventHandler(this.ConexCONEXPSDApplet_Load);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.CONEXPSDApplet_FormClosing);
+			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.CONEXPSDApplet_FormClosed);
+			this.Load += new System.EventHandler(this.CONEXPSDApplet_Load);
 			this.Controls.SetChildIndex(this.listBoxStatus, 0);
 			this.Controls.SetChildIndex(this.labelStatusBar, 0);
 			this.Controls.SetChildIndex(this.buttonClearListBox, 0);

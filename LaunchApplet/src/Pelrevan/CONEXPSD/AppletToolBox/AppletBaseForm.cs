@@ -152,10 +152,10 @@ namespace Pelrevan.CONEXPSD.AppletToolBox
             return tabControl.SelectedTab.ToString();
         }
 
-        public void SetStatusBoxStatus(bool stateStatusBar)
+        public void SetStatusBoxStatus(bool stateStatusBox)
         {
-            listBoxStatus.Visible = stateStatusBar;
-            buttonClearListBox.Visible = stateStatusBar;
+            listBoxStatus.Visible = stateStatusBox;
+            buttonClearListBox.Visible = stateStatusBox;
         }
 
         public void SetStatusBarStatus(bool stateStatusBar)
