@@ -35,7 +35,7 @@ namespace Pelrevan.CONEXPSD
         public const int ControllerState32 = 0x32;
 
         /// <summary>
-        /// Number of slots in the position, laser power and aperture value arrays.
+        /// Number of slots in the X position, Y position and laser power value arrays.
         /// </summary>
         public const int NB_VALUES = 3;
 
@@ -64,10 +64,10 @@ namespace Pelrevan.CONEXPSD
         public DeviceInterface(string shortName)
         {
             ShortName = shortName;
-            // Three slots for position, laser power and aperture position, filled in that order by
-            // GetCurrentPositionsAndLaserPower.
-            m_lastValues = new double[3] { 0, 0, 0 };
-            m_currentValues = new double[3] { 0, 0, 0 };
+            // Three slots for the X position, the Y position and the laser power, filled in that
+            // order by GetCurrentPositionsAndLaserPower.
+            m_lastValues = new double[NB_VALUES] { 0, 0, 0 };
+            m_currentValues = new double[NB_VALUES] { 0, 0, 0 };
         }
         #endregion
 
@@ -438,14 +438,14 @@ namespace Pelrevan.CONEXPSD
             try
             {
                 string strErrorString = String.Empty;
-                double dCurrentPosition = 0;
-                double dCurrentLaserPower = 0;
-                double dCurrentAperturePosition = 0;
+                double dPositionX = 0;
+                double dPositionY = 0;
+                double dLaserPower = 0;
 
                 int queryResult = m_ConexInterface.GP( m_controllerAddress, 
-                                                                                    out dCurrentPosition, 
-                                                                                    out dCurrentLaserPower, 
-                                                                                    out dCurrentAperturePosition,
+                                                                                    out dPositionX, 
+                                                                                    out dPositionY, 
+                                                                                    out dLaserPower,
                                                                                     out strErrorString);
 
                 // A failed query disconnects and logs, but the values are still copied below.
@@ -455,9 +455,9 @@ namespace Pelrevan.CONEXPSD
                 }
 
                 // GP writes every slot, double.MinValue for a value it could not read.
-                m_currentValues[0] = dCurrentPosition;
-                m_currentValues[1] = dCurrentLaserPower;
-                m_currentValues[2] = dCurrentAperturePosition;
+                m_currentValues[0] = dPositionX;
+                m_currentValues[1] = dPositionY;
+                m_currentValues[2] = dLaserPower;
             }
             catch (Exception ex)
             {
@@ -473,14 +473,14 @@ namespace Pelrevan.CONEXPSD
         public double[] GetAnalogInputs()
         {
             string strErrorString = String.Empty;
-            double dCurrentPosition = 0;
-            double dCurrentLaserPower = 0;
-            double dCurrentAperturePosition = 0;
+            double dRawAnalogInput1 = 0;
+            double dRawAnalogInput2 = 0;
+            double dSum = 0;
 
             int queryResult = m_ConexInterface.RA(m_controllerAddress, 
-                                                                                out dCurrentPosition, 
-                                                                                out dCurrentLaserPower, 
-                                                                                out dCurrentAperturePosition,
+                                                                                out dRawAnalogInput1, 
+                                                                                out dRawAnalogInput2, 
+                                                                                out dSum,
                                                                                 out strErrorString);
 
             if (!IsQuerySuccess(queryResult))
@@ -488,9 +488,9 @@ namespace Pelrevan.CONEXPSD
                 UpdateErrorMessage(System.Reflection.MethodBase.GetCurrentMethod().Name, global::CONEXPSD.StandAlone.Properties.Resources.Error_InCommandExecution, strErrorString);
             }
 
-            // Only the first two readings are kept; the third reply value is discarded.
-            m_currentAnalogInputs[0] = dCurrentPosition;
-            m_currentAnalogInputs[1] = dCurrentLaserPower;
+            // Only the two inputs are kept; the sum is discarded.
+            m_currentAnalogInputs[0] = dRawAnalogInput1;
+            m_currentAnalogInputs[1] = dRawAnalogInput2;
 
             return m_currentAnalogInputs;
         }
@@ -558,11 +558,10 @@ namespace Pelrevan.CONEXPSD
                 else
                 {
                     m_currentControllerError = strError;
-                    // Status text is hex, with base 16 taken from ControllerState10 (0x10 = 16).
-                    // "14" parses to 0x14 (20), the configuration state. An empty status maps to
-                    // 0.
+                    // Status text is hex: "14" parses to 0x14 (20), the configuration state. An
+                    // empty status maps to 0.
                     if (! string.IsNullOrEmpty(strStatusString))
-                        m_controllerState = Convert.ToInt32(strStatusString, ControllerState10);
+                        m_controllerState = Convert.ToInt32(strStatusString, 16);
                     else
                         m_controllerState = 0;
                 }
