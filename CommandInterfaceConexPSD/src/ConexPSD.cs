@@ -74,7 +74,7 @@ namespace CommandInterfaceConexPSD
             m_getResourceResponseStr = m_resManager.GetString("Info_end_CMD");
             // the log of command
             m_logData = logData;
-            m_COM = new VCPWrap(); ;
+            m_COM = new VCPWrap();
         }
         #endregion
 
@@ -1111,7 +1111,7 @@ namespace CommandInterfaceConexPSD
 
             // The error code to translate is appended after "TB" with surrounding spaces removed.
             // A null inCommandError throws here.
-            string command = tmpString + inCommandError.ToString().Trim();
+            string command = tmpString + inCommandError.Trim();
             string response = string.Empty;
             StringBuilder sb = new StringBuilder();
             int returnCode = m_COM.Query(command,ref sb);

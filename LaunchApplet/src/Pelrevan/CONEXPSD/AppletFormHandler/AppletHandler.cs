@@ -19,9 +19,9 @@ namespace Pelrevan.CONEXPSD.AppletFormHandler
 
     public delegate void ChangedIntHandler(int axis, int newValue);
     public delegate void ChangedDoubleHandler(int axis, double newValue);
-    public delegate void ChangedAnalogInputsHandler(double[] newDigitalInputs);
+    public delegate void ChangedAnalogInputsHandler(double[] newAnalogInputs);
     public delegate void ChangedDigitalInputsHandler(bool[] newDigitalInputs);
-    public delegate void ChangedDigitalOutputsHandler(bool[] newDigitalInputs);
+    public delegate void ChangedDigitalOutputsHandler(bool[] newDigitalOutputs);
     /// <summary>
     /// Reports an error string together with a numeric controller state.
     /// </summary>
