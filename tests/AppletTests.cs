@@ -13,7 +13,7 @@ namespace Tests
     public class AppletTests
     {
         [Fact]
-        public void A1_StartCopiesTheConfigurationConnectsAndShowsTheVersion()
+        public void StartCopiesTheConfigurationConnectsAndShowsTheVersion()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01");
             Assert.True(File.Exists(InstrumentXml("PSD01")));
@@ -24,7 +24,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A1_AnUnknownKeyOrAnotherControllerTypeLeavesItDisconnected()
+        public void AnUnknownKeyOrAnotherControllerTypeLeavesItDisconnected()
         {
             SetInstruments("PSD01=CONEX-PSD;OTHER01=OTHER-MODEL");
             try
@@ -46,7 +46,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A2_MainTabShowsTheMovingReadingsAndTheState()
+        public void MainTabShowsTheMovingReadingsAndTheState()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01");
             MainControl main = Get<MainControl>(applet, "m_Main");
@@ -63,7 +63,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A3_ResetFromTheMainTabResetsTheController()
+        public void ResetFromTheMainTabResetsTheController()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01", true);
             DeviceInterface device = Get<DeviceInterface>(applet, "m_ConexDevice");
@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A4_SaveWritesTheReadingsUnderData()
+        public void SaveWritesTheReadingsUnderData()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01");
             string data = Path.Combine(X, "Data");
@@ -93,7 +93,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A5_ConfigurationSaveWritesTheFileAndAppliesItButNotAnInvertedRange()
+        public void ConfigurationSaveWritesTheFileAndAppliesItButNotAnInvertedRange()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01");
             MainControl main = Get<MainControl>(applet, "m_Main");
@@ -117,7 +117,7 @@ namespace Tests
         }
     
         [Fact]
-        public void A10_AboutListsTheAssemblyTheControllerAndTheBinDlls()
+        public void AboutListsTheAssemblyTheControllerAndTheBinDlls()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01");
             Assert.StartsWith("CONEXPSD Applet:", Get<TextBox>(applet, "textBoxAboutHeader").Text);
@@ -133,7 +133,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A11_StatusListFiltersClearsAndHidesFromItsMenu()
+        public void StatusListFiltersClearsAndHidesFromItsMenu()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01");
             ListBox status = Get<ListBox>(applet, "listBoxStatus");
@@ -156,7 +156,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A12_WithLogOnTheAppletLogFileReceivesItsLines()
+        public void WithLogOnTheAppletLogFileReceivesItsLines()
         {
             string log = Path.Combine(X, "Logs", "ConexPSD_PSD01.log");
             File.Delete(log);
@@ -168,7 +168,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A13_HostCallsSelectTabsShowPagesAndSetTheStatusControls()
+        public void HostCallsSelectTabsShowPagesAndSetTheStatusControls()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01");
             applet.SetAppletActiveTab("Diagnostics");
@@ -215,7 +215,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A5_AConfigurationThatDoesNotLoadLeavesTheAppletUsable()
+        public void AConfigurationThatDoesNotLoadLeavesTheAppletUsable()
         {
             // A new process starts with no configuration loaded.
             typeof(ConfigurationManager).GetField("m_configurationManager", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);

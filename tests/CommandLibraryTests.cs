@@ -50,7 +50,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C1_OpenCloseAndDevices()
+        public void OpenCloseAndDevices()
         {
             ConexPSD psd = new ConexPSD();
             Assert.Equal(new[] { "PSD01" }, psd.GetDevices());
@@ -64,7 +64,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C2_ReadingsGiveThreeValuesAndOffsetsShiftTheCorrectedOnes()
+        public void ReadingsGiveThreeValuesAndOffsetsShiftTheCorrectedOnes()
         {
             ConexPSD psd = Open();
             string err;
@@ -80,7 +80,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C3_ParametersReadBackWhatWasSet()
+        public void ParametersReadBackWhatWasSet()
         {
             ConexPSD psd = Open();
             string err, text;
@@ -123,7 +123,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C4_StateErrorsVersionAndResets()
+        public void StateErrorsVersionAndResets()
         {
             ConexPSD psd = Open();
             string err, errorCode, state, text;
@@ -149,7 +149,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C5_WriteToInstrumentWritesSetsQueriesGetsAndRefusesUnknownCommands()
+        public void WriteToInstrumentWritesSetsQueriesGetsAndRefusesUnknownCommands()
         {
             ConexPSD psd = Open();
             string response = string.Empty;

@@ -15,7 +15,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A6_SendShowsTheReplyInGreenAndARefusalInRed()
+        public void SendShowsTheReplyInGreenAndARefusalInRed()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01");
             ShowTab(applet, "tabPageDiagnostics");
@@ -39,7 +39,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A7_HistoryBringsACommandBackAndClearEmptiesTheTab()
+        public void HistoryBringsACommandBackAndClearEmptiesTheTab()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01");
             ShowTab(applet, "tabPageDiagnostics");
@@ -59,7 +59,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A9_DisconnectAndConnectToggleTheLinkAndPollingFollowsTheTab()
+        public void DisconnectAndConnectToggleTheLinkAndPollingFollowsTheTab()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01");
             DeviceInterface device = Get<DeviceInterface>(applet, "m_ConexDevice");
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A8_SendCommandFileSendsEachLineWithItsReply()
+        public void SendCommandFileSendsEachLineWithItsReply()
         {
             CONEXPSDApplet applet = OpenApplet("PSD01");
             ShowTab(applet, "tabPageDiagnostics");

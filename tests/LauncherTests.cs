@@ -14,7 +14,7 @@ namespace Tests
     public class LauncherTests
     {
         [Fact]
-        public void L1_StartReadsTheLastInstrumentAndTheLogSetting()
+        public void StartReadsTheLastInstrumentAndTheLogSetting()
         {
             WriteIni("PSD07", "2");
             LaunchApplet launcher = new LaunchApplet();
@@ -24,7 +24,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_DiscoverListsSortedInstrumentsOnceAndChecksTheLastOne()
+        public void DiscoverListsSortedInstrumentsOnceAndChecksTheLastOne()
         {
             SetInstruments("PSD02=CONEX-PSD;PSD01=CONEX-PSD");
             try
@@ -47,7 +47,7 @@ namespace Tests
         }
     
         [Fact]
-        public void L3_LaunchSavesTheInstrumentOpensItsAppletAndHidesTheLauncher()
+        public void LaunchSavesTheInstrumentOpensItsAppletAndHidesTheLauncher()
         {
             WriteIni("", "0");
             LaunchApplet launcher = new LaunchApplet();
@@ -69,7 +69,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L4_ClosingTheAppletSavesItsConfigurationAndEndsTheProgram()
+        public void ClosingTheAppletSavesItsConfigurationAndEndsTheProgram()
         {
             WriteIni("PSD01", "1");
             File.Copy(Path.Combine(X, "Config", "Pelrevan.CONEXPSD.Configuration.xml"), InstrumentXml("PSD01"), true);

@@ -14,7 +14,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T1_RoutesEachEventToTheHandlerOfItsButtonUntilCleared()
+        public void RoutesEachEventToTheHandlerOfItsButtonUntilCleared()
         {
             Control control = new Control();
             MouseEventManager manager = new MouseEventManager(control);
