@@ -616,7 +616,6 @@ namespace Pelrevan.CONEXPSD
 					m_Main.StartTimers();
 					m_ConexDevice.StartPolling();
 
-					// Restart positions and laser power only when communication is not stopped
 					if (e.TabPage == tabPageMain && !m_ConexDevice.IsCommunicationStopped)
 					{
 						// Positions are refreshed immediately only on the main tab and only while
